@@ -719,6 +719,7 @@ public class PlayerController : MonoBehaviour
     {
         yield return new WaitForSeconds(0.2f);
         LevelCompletePanel.SetActive(true);
+        Score();
         AudioListener.volume = 0;
         print("running");
 
@@ -760,7 +761,7 @@ public class PlayerController : MonoBehaviour
 
 
     /// <summary>
-    /// Not called in this class. Example: 40 s left gives 100 + 80 + 200 = 380, which is added to
+    /// Called by Complete. Example: 40 s left gives 100 + 80 + 200 = 380, which is added to
     /// the saved Cash total.
     /// </summary>
     void Score()

@@ -14,6 +14,8 @@ public class GameTests
 
     static bool Shown(string name) => GameObject.Find(name);
 
+    static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
+
     static string Printed(Action action)
     {
         var old = Console.Out;
@@ -33,5 +35,24 @@ public class GameTests
         Engine.Run(0.02f);
         Assert.Equal("MainMenu", Engine.Scene);
         Assert.True(Shown("MainPanel"));
+    }
+
+    [Fact]
+    public void FinishShowsTheRewardAddsItToCashAndStopsTheClock()
+    {
+        PlayerPrefs.SetInt("Level", 1);
+        PlayerPrefs.SetFloat("Cash", 20);
+        Engine.Open("GamePlay");
+        Engine.Run(110);
+        Assert.Null(Engine.Enter("Player", "Finish"));
+        Engine.Run(0.16f);
+        Assert.False(Shown("LevelCompletePanel"));
+        Engine.Run(0.02f);
+        Assert.True(Shown("LevelCompletePanel"));
+        Assert.Equal(new[] { "$ 100", "$ 80", "$ 200", "$ 380" },
+            Array.ConvertAll(new[] { "StarTextbonus", "TimeBonusText", "LevelCompBonustext", "TotalText" }, Text));
+        Assert.Equal(400, PlayerPrefs.GetFloat("Cash"));
+        Engine.Run(2);
+        Assert.Equal("00:40", Text("TimeText"));
     }
 }
