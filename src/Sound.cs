@@ -46,12 +46,12 @@ public class Sound : MonoBehaviour
         if (AudioListener.pause)
         {
             AudioListener.pause = false;
-            PlayerPrefs.SetInt("SoundOnOrOff", 1);
+            PlayerPrefs.SetInt("SoundOnOrOff", 0);
             soundButton.GetComponent<Image>().sprite = soundOn;
         }
         else
         {
-            PlayerPrefs.SetInt("SoundOnOrOff", 0);
+            PlayerPrefs.SetInt("SoundOnOrOff", 1);
             AudioListener.pause = true;
             soundButton.GetComponent<Image>().sprite = SoundOf;
         }

@@ -55,4 +55,19 @@ public class GameTests
         Engine.Run(2);
         Assert.Equal("00:40", Text("TimeText"));
     }
+
+    [Fact]
+    public void SoundButtonMutesAndUnmutesAndSavesTheChoice()
+    {
+        Engine.Open("MainMenu");
+        Engine.Tap("Settings");
+        Engine.Tap("Sound");
+        Assert.True(AudioListener.pause);
+        Assert.Equal("SoundOf", GameObject.Find("Sound").GetComponent<Image>().sprite.name);
+        Assert.Equal(1, PlayerPrefs.GetInt("SoundOnOrOff"));
+        Engine.Tap("Sound");
+        Assert.False(AudioListener.pause);
+        Assert.Equal("soundOn", GameObject.Find("Sound").GetComponent<Image>().sprite.name);
+        Assert.Equal(0, PlayerPrefs.GetInt("SoundOnOrOff", 1));
+    }
 }
