@@ -49,9 +49,8 @@ public class GameTests
     [Fact]
     public void FinishShowsTheRewardAddsItToCashAndStopsTheClock()
     {
-        PlayerPrefs.SetInt("Level", 1);
         PlayerPrefs.SetFloat("Cash", 20);
-        Engine.Open("GamePlay");
+        Open("GamePlay", 1);
         Engine.Run(110);
         Assert.Null(Engine.Enter("Player", "Finish"));
         Engine.Run(0.16f);

@@ -13,7 +13,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public const float FrameTime = 0.02f;
+        const float FrameTime = 0.02f;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Routine> routines = new List<Routine>();
         internal static string pending;

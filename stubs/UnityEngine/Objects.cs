@@ -84,7 +84,7 @@ namespace UnityEngine
     {
         readonly List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
-        public Quaternion localRotation = Quaternion.identity;
+        Quaternion localRotation = Quaternion.identity;
         public Transform parent { get; private set; }
         public int childCount => children.Count;
         public Vector3 forward => rotation * new Vector3(0, 0, 1);
