@@ -32,7 +32,7 @@ namespace UnityEngine
             Switch();
         }
 
-        public static void Frame()
+        static void Frame()
         {
             frame++;
             time += FrameTime * Time.timeScale;
@@ -65,7 +65,7 @@ namespace UnityEngine
             var o = GameObject.Find(mover);
             var c = GameObject.Find(trigger)?.GetComponent<Collider>();
             if (o == null) return "no object " + mover + " on screen";
-            if (c == null || !c.enabled) return "no trigger " + trigger + " on screen";
+            if (c == null || !c.enabled) return "no trigger " + trigger + " to enter";
             foreach (var s in o.components.OfType<MonoBehaviour>().ToList()) Call(s, "OnTriggerEnter", c);
             Frame();
             return null;
