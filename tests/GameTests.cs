@@ -69,13 +69,14 @@ public class GameTests
     {
         Engine.Open("MainMenu");
         Engine.Tap("Settings");
+        var image = GameObject.Find("Sound").GetComponent<Image>();
         Engine.Tap("Sound");
         Assert.True(AudioListener.pause);
-        Assert.Equal("SoundOf", GameObject.Find("Sound").GetComponent<Image>().sprite.name);
+        Assert.Equal("SoundOf", image.sprite.name);
         Assert.Equal(1, PlayerPrefs.GetInt("SoundOnOrOff"));
         Engine.Tap("Sound");
         Assert.False(AudioListener.pause);
-        Assert.Equal("soundOn", GameObject.Find("Sound").GetComponent<Image>().sprite.name);
+        Assert.Equal("soundOn", image.sprite.name);
         Assert.Equal(0, PlayerPrefs.GetInt("SoundOnOrOff", 1));
     }
 
